@@ -1,6 +1,4 @@
 using Assets.Code.GameLogic.Generics;
-using Assets.Code.GameLogic.Things.Decorations;
-using Assets.Code.GameLogic.Things.Fishes;
 using UnityEngine;
 using UnityEngine.Networking;
 
