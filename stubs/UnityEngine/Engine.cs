@@ -39,13 +39,15 @@ namespace UnityEngine
 				Send(c, "FixedUpdate");
 			foreach (Component c in Live())
 				Send(c, "Update");
-			foreach (var w in waiting.ToList().Where(w => w.Item3 <= Time.time && w.Item1))
+			foreach (var w in waiting.ToList().Where(w => w.Item3 <= Time.time))
 			{
 				waiting.Remove(w);
 				Resume(w.Item1, w.Item2);
 			}
 			doomed.ToList().ForEach(Kill);
 			doomed.Clear();
+			// As in Unity, a destroyed behaviour's coroutines stop.
+			waiting.RemoveAll(w => !w.Item1);
 			Time.time = ++frames * Time.fixedDeltaTime;
 			return !quit;
 		}
