@@ -27,6 +27,8 @@ public class AbilityTests
 		Assert.Equal(9.98f, crab.ActiveCooldown, 0.001f);
 		Scene.Frames(600);
 		Assert.Equal(0, crab.ActiveCooldown);
+		// A finished cooldown shows the full bar.
+		Assert.Equal(100, hud.GetComponent<MyActive>().slided.dimensions.x);
 	}
 
 	[Fact]

@@ -35,9 +35,10 @@ namespace UnityEngine
 		{
 			foreach (Component c in Live().Where(c => started.Add(c)))
 				Send(c, "Start");
-			foreach (Component c in Live())
+			// As in Unity, a behaviour enabled after the Starts waits for its Start before it updates.
+			foreach (Component c in Live().Where(started.Contains))
 				Send(c, "FixedUpdate");
-			foreach (Component c in Live())
+			foreach (Component c in Live().Where(started.Contains))
 				Send(c, "Update");
 			foreach (var w in waiting.ToList().Where(w => w.Item3 <= Time.time))
 			{
