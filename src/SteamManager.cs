@@ -21,7 +21,7 @@ class SteamManager : MonoBehaviour
 	/// Set only after SteamAPI.Init succeeds and never reset, so a second manager in the same
 	/// session throws in Awake.
 	/// </summary>
-	private static bool s_EverInialized;
+	private static bool s_EverInitialized;
 	private bool m_bInitialized;
 	private SteamAPIWarningMessageHook_t m_SteamAPIWarningMessageHook;
 
@@ -60,7 +60,7 @@ class SteamManager : MonoBehaviour
 		}
 		s_instance = this;
 
-		if (s_EverInialized)
+		if (s_EverInitialized)
 		{
 			// This is almost always an error.
 			// The most common case where this happens is when SteamManager gets destroyed because of Application.Quit(),
@@ -112,7 +112,7 @@ class SteamManager : MonoBehaviour
 		// Valve's documentation for this is located here:
 		// http://partner.steamgames.com/documentation/bootstrap_problems
 		m_bInitialized = Steamworks.SteamAPI.Init();
-		// On failure, s_EverInialized stays false, and Update, the warning hook and the shutdown
+		// On failure, s_EverInitialized stays false, and Update, the warning hook and the shutdown
 		// in OnDestroy are all skipped.
 		if (!m_bInitialized)
 		{
@@ -120,7 +120,7 @@ class SteamManager : MonoBehaviour
 			return;
 		}
 
-		s_EverInialized = true;
+		s_EverInitialized = true;
 	}
 
 
