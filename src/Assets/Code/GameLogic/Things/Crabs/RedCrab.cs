@@ -34,10 +34,7 @@ public class RedCrab : Crab
 	/// Adds no fields of its own, so the dirty flag is the base result alone.
 	/// </summary>
 	override public bool OnSerialize(NetworkWriter writer, bool forceAll) {
-		bool dirty = false;
-		
-		dirty |= base.OnSerialize(writer, forceAll);
-		return dirty;
+		return base.OnSerialize(writer, forceAll);
 	}
 	override public void OnDeserialize(NetworkReader reader, bool initialState) {
 		base.OnDeserialize(reader, initialState);
