@@ -226,40 +226,40 @@ public class SteamStatsAndAchievements : MonoBehaviour
 	/// <summary>
 	/// These lookups return the string "null" for an ID that is not in the table.
 	/// </summary>
-	public static string GetName(Achievement mEAchievementId)
+	public static string GetName(Achievement achievementId)
 	{
-		Achievement_t get = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == mEAchievementId);
-		if(get == null ) return "null";
-		return get.m_strName;
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
+		if (ach == null) return "null";
+		return ach.m_strName;
 	}
 
-	public static string GetDescription(Achievement mEAchievementId)
+	public static string GetDescription(Achievement achievementId)
 	{
-		Achievement_t get = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == mEAchievementId);
-		if (get == null) return "null";
-		return get.m_strDescription;
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
+		if (ach == null) return "null";
+		return ach.m_strDescription;
 	}
 
-	public static string GetHowTo(Achievement mEAchievementId)
+	public static string GetHowTo(Achievement achievementId)
 	{
-		Achievement_t get = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == mEAchievementId);
-		if (get == null) return "null";
-		return get.m_howToGain;
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
+		if (ach == null) return "null";
+		return ach.m_howToGain;
 	}
 
-	public static string GetIcon(Achievement mEAchievementId)
+	public static string GetIcon(Achievement achievementId)
 	{
-		Achievement_t get = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == mEAchievementId);
-		if (get == null) return "null";
-		return get.sprite;
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
+		if (ach == null) return "null";
+		return ach.sprite;
 	}
 
 	/// <summary>
 	/// Reflects the last value read from Steam or set by an unlock in this session.
 	/// </summary>
-	public static bool IsAchieved(Achievement mEAchievementId)
+	public static bool IsAchieved(Achievement achievementId)
 	{
-		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == mEAchievementId);
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
 		return ach.m_bAchieved;
 	}
 
@@ -371,10 +371,10 @@ public class SteamStatsAndAchievements : MonoBehaviour
 	/// <summary>
 	/// Unlocks by ID from anywhere. It does not check IsAchieved first.
 	/// </summary>
-	public static void Achieve(Achievement ar)
+	public static void Achieve(Achievement achievementId)
 	{
-		Achievement_t get = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == ar);
-		if (get == null) return;
-		Instance.UnlockAchievement(get);
+		Achievement_t ach = System.Array.Find(Instance.m_Achievements, t => t.m_eAchievementID == achievementId);
+		if (ach == null) return;
+		Instance.UnlockAchievement(ach);
 	}
 }
